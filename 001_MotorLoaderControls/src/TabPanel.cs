@@ -172,6 +172,9 @@ namespace MotorLoaderControls
 			InitializeComponent();
 			BackColor	= Color.Black;
 
+			// Matches DefaultValue, so the designer only writes Text when it differs.
+			Text		= "TabPanel";
+
 			tabImageNormal			= MotorLoaderControls.Properties.Resources.TabNormal;
 			tabImageUnderCursor		= MotorLoaderControls.Properties.Resources.TabUnderCursor;
 			tabIcon					= MotorLoaderControls.Properties.Resources.HexBox;

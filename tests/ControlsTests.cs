@@ -152,6 +152,28 @@ namespace Tests
 			Assert.Equal(Color.Red.ToArgb(), Paint(tab).GetPixel(3, 3).ToArgb());
 		}
 
+		[Fact]
+		public void TextSetAfterShownIsRepaintedAndAnnounced()
+		{
+			GradientPanel panel = AddPanel(0);
+			TabPanel tab = new TabPanel();
+			form.Controls.Add(tab);
+			Application.DoEvents();
+
+			foreach (Control control in new Control[] { panel, tab })
+			{
+				int changed = 0, invalidated = 0;
+				control.TextChanged	+= (sender, e) => changed++;
+				control.Invalidated	+= (sender, e) => invalidated++;
+
+				control.Text = "Changed";
+
+				Assert.Equal("Changed", control.Text);
+				Assert.Equal(1, changed);
+				Assert.True(invalidated > 0);
+			}
+		}
+
 		private static void Settle()
 		{
 			for (int i = 0; i < 10; i++)

@@ -1,4 +1,5 @@
 namespace Tests {
+    using System;
     using System.Collections.Generic;
     using ScanTesterProj;
     using Stubs;
@@ -107,6 +108,18 @@ namespace Tests {
             
             Assert.Equal(new[] { "OtherClick" }, calls);
             Assert.Equal(1, SinksAdvised());
+        }
+        
+        [Fact]
+        public void DisposingTheProviderUnadvisesEverySubscription() {
+            control.Events.add_OnClick(Click);
+            control.Events.add_OnDblClick(OtherClick);
+            
+            ((IDisposable)control.Events).Dispose();
+            control.Fire(sink => sink.OnClick());
+            
+            Assert.Empty(calls);
+            Assert.Equal(0, SinksAdvised());
         }
         
         [Fact]

@@ -28,7 +28,16 @@ namespace MotorLoaderControls
 		Browsable(true),
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Visible),
 		]
-		public override string Text { get; set;}
+		public override string Text
+		{
+			get { return base.Text; }
+			set
+			{
+				// The base setter raises TextChanged; the label is painted here, so repaint too.
+				base.Text = value;
+				Invalidate();
+			}
+		}
 
 
 		private Image panelIcon;
@@ -85,7 +94,7 @@ namespace MotorLoaderControls
 			{
 				// One pixel smaller than the client area, because DrawRectangle covers width + 1
 				// pixels.
-				pe.Graphics.DrawRectangle(	new Pen(Color.SteelBlue),
+				pe.Graphics.DrawRectangle(	Pens.SteelBlue,
 											0,
 											0,
 											(ClientSize.Width - 1),

@@ -28,7 +28,17 @@ namespace MotorLoaderControls
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Visible),
 		DefaultValue("TabPanel")
 		]
-        public override string Text { get; set; }
+		public override string Text
+		{
+			get { return base.Text; }
+			set
+			{
+				// The base setter raises TextChanged; the text and the background height follow
+				// it, so repaint too.
+				base.Text = value;
+				Invalidate();
+			}
+		}
 
 		/// <summary>
 		/// Colour of the tab text. BackColor is set separately.

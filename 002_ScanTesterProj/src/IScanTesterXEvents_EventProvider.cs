@@ -19,7 +19,7 @@ namespace ScanTesterProj {
         
         /// <summary>
         /// One sink helper per live subscription, for all events together. It is null until the
-        /// first add_ call and again after the last remove_ call.
+        /// first add_ call and again after the last remove_ call or Dispose.
         /// </summary>
         private ArrayList m_aEventSinkHelpers;
         
@@ -904,8 +904,25 @@ namespace ScanTesterProj {
         
         // Dispose
         public void Dispose() {
-            // Only suppresses finalization; helpers still advised stay connected until their
-            // remove_ methods unadvise them.
+            // Unadvises every helper still advised and releases the connection point, as the
+            // last remove_ call does; a later add_ call runs Init again.
+            System.Threading.Monitor.Enter(this);
+            try {
+                if ((m_ConnectionPoint != null)) {
+                    int eventSinkCount = m_aEventSinkHelpers.Count;
+                    int eventIndex = 0;
+                    for (; (eventIndex < eventSinkCount); eventIndex = (eventIndex + 1)) {
+                        IScanTesterXEvents_SinkHelper sinkHelper = ((IScanTesterXEvents_SinkHelper)(m_aEventSinkHelpers[eventIndex]));
+                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                    }
+                    Marshal.ReleaseComObject(m_ConnectionPoint);
+                    m_ConnectionPoint = null;
+                    m_aEventSinkHelpers = null;
+                }
+            }
+            finally {
+                System.Threading.Monitor.Exit(this);
+            }
             System.GC.SuppressFinalize(this);
         }
     }

@@ -83,60 +83,60 @@ namespace ScanTesterProj
             // Read the field once into a local so that a handler removed on another thread between
             // the null check and the call cannot cause a NullReferenceException. Every method
             // below follows the same pattern.
-            IScanTesterXEvents_OnActivateEventHandler oneActivateDelegate = m_OnActivateDelegate;
-            if (oneActivateDelegate == null)
+            IScanTesterXEvents_OnActivateEventHandler onActivateDelegate = m_OnActivateDelegate;
+            if (onActivateDelegate == null)
                 return;
-            oneActivateDelegate();
+            onActivateDelegate();
         }
 
         public void OnClick()
         {
-            IScanTesterXEvents_OnClickEventHandler oneClickDelegate = m_OnClickDelegate;
-            if (oneClickDelegate == null)
+            IScanTesterXEvents_OnClickEventHandler onClickDelegate = m_OnClickDelegate;
+            if (onClickDelegate == null)
                 return;
-            oneClickDelegate();
+            onClickDelegate();
         }
 
         public void OnCreate()
         {
-            IScanTesterXEvents_OnCreateEventHandler oneCreateDelegate = m_OnCreateDelegate;
-            if (oneCreateDelegate == null)
+            IScanTesterXEvents_OnCreateEventHandler onCreateDelegate = m_OnCreateDelegate;
+            if (onCreateDelegate == null)
                 return;
-            oneCreateDelegate();
+            onCreateDelegate();
         }
 
         public void OnDblClick()
         {
-            IScanTesterXEvents_OnDblClickEventHandler oneDblClickDelegate = m_OnDblClickDelegate;
-            if (oneDblClickDelegate == null)
+            IScanTesterXEvents_OnDblClickEventHandler onDblClickDelegate = m_OnDblClickDelegate;
+            if (onDblClickDelegate == null)
                 return;
-            oneDblClickDelegate();
+            onDblClickDelegate();
         }
 
         public void OnDestroy()
         {
-            IScanTesterXEvents_OnDestroyEventHandler oneDestroyDelegate = m_OnDestroyDelegate;
-            if (oneDestroyDelegate == null)
+            IScanTesterXEvents_OnDestroyEventHandler onDestroyDelegate = m_OnDestroyDelegate;
+            if (onDestroyDelegate == null)
                 return;
-            oneDestroyDelegate();
+            onDestroyDelegate();
         }
 
         public void OnDeactivate()
         {
-            IScanTesterXEvents_OnDeactivateEventHandler oneDeactivateDelegate = m_OnDeactivateDelegate;
-            if (oneDeactivateDelegate == null)
+            IScanTesterXEvents_OnDeactivateEventHandler onDeactivateDelegate = m_OnDeactivateDelegate;
+            if (onDeactivateDelegate == null)
                 return;
-            oneDeactivateDelegate();
+            onDeactivateDelegate();
         }
 
         public void OnKeyPress(ref short a)
         {
-            IScanTesterXEvents_OnKeyPressEventHandler oneKeyPressDelegate = m_OnKeyPressDelegate;
-            if (oneKeyPressDelegate == null)
+            IScanTesterXEvents_OnKeyPressEventHandler onKeyPressDelegate = m_OnKeyPressDelegate;
+            if (onKeyPressDelegate == null)
                 return;
             // The handler gets the key code by reference, so any change it makes is passed back to
             // the caller of OnKeyPress.
-            oneKeyPressDelegate(ref a);
+            onKeyPressDelegate(ref a);
         }
 
         public void OnPaint()

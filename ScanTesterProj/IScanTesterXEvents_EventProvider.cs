@@ -38,7 +38,7 @@ namespace ScanTesterProj {
             ComTypes.IConnectionPoint tmpConnectionPoint = null;
             // Identifier of the event interface, built with the 16-byte Guid constructor.
             // FindConnectionPoint finds no point unless it matches what the control exposes.
-            System.Guid tmp = new System.Guid(new byte[] {
+            System.Guid eventInterfaceId = new System.Guid(new byte[] {
                         ((byte)(217)),
                         ((byte)(207)),
                         ((byte)(140)),
@@ -57,7 +57,7 @@ namespace ScanTesterProj {
                         ((byte)(2))});
             // A failure here surfaces as an exception before either field is assigned, so the
             // provider stays unset and the next add_ call tries again.
-            m_ConnectionPointContainer.FindConnectionPoint(ref tmp, out tmpConnectionPoint);
+            m_ConnectionPointContainer.FindConnectionPoint(ref eventInterfaceId, out tmpConnectionPoint);
             m_ConnectionPoint = tmpConnectionPoint;
             // Created only after the point is found, so a list exists exactly when a connection
             // point is held.

@@ -39,22 +39,22 @@ namespace ScanTesterProj {
             // Identifier of the event interface, built with the 16-byte Guid constructor.
             // FindConnectionPoint finds no point unless it matches what the control exposes.
             System.Guid eventInterfaceId = new System.Guid(new byte[] {
-                        ((byte)(217)),
-                        ((byte)(207)),
-                        ((byte)(140)),
-                        ((byte)(99)),
-                        ((byte)(139)),
-                        ((byte)(34)),
-                        ((byte)(50)),
-                        ((byte)(69)),
-                        ((byte)(173)),
-                        ((byte)(69)),
-                        ((byte)(178)),
-                        ((byte)(86)),
-                        ((byte)(41)),
-                        ((byte)(91)),
-                        ((byte)(61)),
-                        ((byte)(2))});
+                        217,
+                        207,
+                        140,
+                        99,
+                        139,
+                        34,
+                        50,
+                        69,
+                        173,
+                        69,
+                        178,
+                        86,
+                        41,
+                        91,
+                        61,
+                        2});
             // A failure here surfaces as an exception before either field is assigned, so the
             // provider stays unset and the next add_ call tries again.
             m_ConnectionPointContainer.FindConnectionPoint(ref eventInterfaceId, out tmpConnectionPoint);

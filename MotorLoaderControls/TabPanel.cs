@@ -75,7 +75,7 @@ namespace MotorLoaderControls
 		
 		private Image tabImageUnderCursor;
 		[
-		DefaultValue(typeof(Image), "Properties.Resources.TabNormal")
+		DefaultValue(typeof(Image), "Properties.Resources.TabUnderCursor")
 		]
 		public Image TabImageUnderCursor
 		{
